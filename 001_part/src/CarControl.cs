@@ -909,7 +909,7 @@ public class CarControl : MonoBehaviour
         SetDamage();
     }
 
-    private void DetachTrailer()
+    public void DetachTrailer()
     {
         // Clearing the trailer light references makes the light methods skip them.
         cj = null;
