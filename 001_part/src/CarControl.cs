@@ -799,6 +799,7 @@ public class CarControl : MonoBehaviour
         {
             // Counts down once per second and stops at 0.
             if (fatigueSeconds > 0) { --fatigueSeconds; }
+            fatigueLevel = 100 * fatigueSeconds / INIT_FATIGUE;
             lastUpdate2 = Time.time;
             SetFatigue();
         }
@@ -878,6 +879,11 @@ public class CarControl : MonoBehaviour
             carMain.popup.Go("Bring the trailer to " + Trailer.GetMapName(Level.GetDestCity()) + "!", 1);
             carMain.PlaceDeliveryPoints();
         }
+    }
+
+    private void OnCollisionEnter()
+    {
+        Crash();
     }
 
     public void Crash()
