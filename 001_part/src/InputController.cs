@@ -227,8 +227,9 @@ public class InputController : MonoBehaviour {
 				}
 			}
 		}else if(gps_zoom){
-			// This fires on release as well as press, so one tap advances the zoom twice.
-			gpsFollow.NextZoom();
+			if(isDown){
+				gpsFollow.NextZoom();
+			}
 		}else if(horn){
 			if(isDown){
 				carMain.Horn(true);
