@@ -89,9 +89,9 @@ public class UpgradeBar : MonoBehaviour {
 					truckPause.upgradeCost-=2200;
 				}
 			}
-			Level.SetTruckTires(val);
 		}
 		SetLevel();
+		truckPause.UpdateCostUpgrades();
 	}
  
 	/// <summary>
