@@ -43,6 +43,7 @@ public class TruckPause : MonoBehaviour {
 		if(Truck==null){
 			Truck = (GameObject)Instantiate(Resources.Load("Vehicles/showroom/truck"+t), pauseSpawn.position, pauseSpawn.rotation);
 			sTruck = Truck.GetComponent<ShowroomTruck>();
+			sTruck.Reset();
 		}
 	}
 
