@@ -367,6 +367,30 @@ public class ChangeTruck : MonoBehaviour
     }
 
     /// <summary>
+    /// Buys the browsed truck, or takes it free when owned, and drives it from now on; the truck left
+    /// stays owned. With too little money NotEnoughPanel shows and nothing changes.
+    /// </summary>
+    public void BuyTruck(){
+      int p = GetTruckPrice(curTruck);
+      if(Level.GetTruckOwned(curTruck) == 1){
+        p = 0;
+      }
+      if(p > Level.GetMoney()){
+        NotEnoughPanel.SetActive(true);
+        return;
+      }
+      if(p > 0){
+        Level.SetMoney(Level.GetMoney() - p);
+        UnlockTruckAchievement(curTruck);
+      }
+      Level.SetTruckOwned(Level.GetTruck(), 1);
+      Level.SetTruckOwned(curTruck, 1);
+      Level.SetTruck(curTruck);
+      UpdateStats();
+      RefreshInfo();
+    }
+
+    /// <summary>
     /// Unlocks the achievement tied to truck t; t of 0 or outside 1..13 unlocks nothing.
     /// </summary>
     public void UnlockTruckAchievement(int t){

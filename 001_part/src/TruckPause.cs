@@ -100,4 +100,40 @@ public class TruckPause : MonoBehaviour {
 	public void UpdateCostAppearence(){
 		appearenceCostLabel.text = appearenceCost.ToString()+"$";
 	}
+
+	/// <summary>
+	/// Pays upgradeCost for the levels chosen on the three bars and saves them; with too little money
+	/// NotEnoughPanel shows and nothing changes.
+	/// </summary>
+	public void BuyUpgrades(){
+		if(upgradeCost > Level.GetMoney()){
+			NotEnoughPanel.SetActive(true);
+			return;
+		}
+		Level.SetMoney(Level.GetMoney() - upgradeCost);
+		Level.SetTruckEngine(engine.val);
+		Level.SetTruckTransmission(transmission.val);
+		Level.SetTruckTires(tires.val);
+		engine.Reset();
+		transmission.Reset();
+		tires.Reset();
+	}
+
+	/// <summary>
+	/// Pays appearenceCost for the ticked extras and saves them, as BuyUpgrades does.
+	/// </summary>
+	public void BuyAppearence(){
+		if(appearenceCost > Level.GetMoney()){
+			NotEnoughPanel.SetActive(true);
+			return;
+		}
+		Level.SetMoney(Level.GetMoney() - appearenceCost);
+		Level.SetTruckBullbar(bullbar.check ? 1 : 0);
+		Level.SetTruckLights(lights.check ? 1 : 0);
+		bullbar.Reset();
+		lights.Reset();
+		if(sTruck != null){
+			sTruck.Reset();
+		}
+	}
 }
