@@ -180,11 +180,12 @@ public class Trailer : MonoBehaviour {
 	}
 
 	public static string GetTrailerSpawnName (string t) {
-		// The name needs at least 9 characters, e.g. "trailer3a(Clone)" gives "trailer3a".
+		// The name needs at least 9 characters, e.g. "trailer3a(Clone)" gives "trailer3a" and
+		// "trailer9(Clone)" gives "trailer9".
 		if (t.Substring(0,9) == "trailer_f") {
 			return "trailer8a";
 		} else {
-			return t.Substring (0,9);
+			return t.Substring (0,9).TrimEnd('(');
 		}
 	}
 
