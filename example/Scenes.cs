@@ -91,7 +91,7 @@ public static class Scenes
 		main.popup = popup;
 		popup.label = Label("popup", mainGo);
 		popup.label.gameObject.SetActive(false);
-		main.horn = Obj("horn", truck).AddComponent<AudioSource>();
+		main.horn = Obj("horn_sound", truck).AddComponent<AudioSource>();
 		GameObject panel = Obj("MainPanel", mainGo);
 		main.MainPanel = panel;
 		main.RescuePanel = Obj("RescuePanel", mainGo, active: false);
