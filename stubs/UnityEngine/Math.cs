@@ -160,7 +160,6 @@ namespace UnityEngine
 		public const float Rad2Deg = 57.29578f;
 		public const float Deg2Rad = 0.017453292f;
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }

@@ -112,7 +112,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool mute;
 		public AudioClip lastOneShot;
 		public bool isPlaying { get; private set; }

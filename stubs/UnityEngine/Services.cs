@@ -150,7 +150,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Return, Escape,
+		None, Return,
 		JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4, JoystickButton5,
 		JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9, JoystickButton10, JoystickButton11,
 		JoystickButton12, JoystickButton13
