@@ -132,8 +132,6 @@ public class TruckPause : MonoBehaviour {
 		Level.SetTruckLights(lights.check ? 1 : 0);
 		bullbar.Reset();
 		lights.Reset();
-		if(sTruck != null){
-			sTruck.Reset();
-		}
+		sTruck.Reset();
 	}
 }
