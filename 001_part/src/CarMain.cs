@@ -58,7 +58,7 @@ public class CarMain : MonoBehaviour {
 			car.transform.rotation = rot;
 		}
 		car.fuel = Level.GetTruckFuel();
-		car.restFuel = Level.GetTruckFuel() * CarControl.INIT_FUEL / 100;
+		car.restFuel = car.fuel * CarControl.INIT_FUEL / 100;
 		car.damageLevel = (int)Level.GetTruckDamage();
 		car.fatigueSeconds = Level.GetTruckFatigue();
 	}
