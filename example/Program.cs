@@ -49,6 +49,12 @@ public static class Program
 	public static void Load(string scene)
 	{
 		Application.LoadLevel(scene);
+		Settle();
+	}
+
+	/// <summary>Runs frames until no script sends the player on to another scene.</summary>
+	public static void Settle()
+	{
 		string before;
 		do
 		{
@@ -85,6 +91,7 @@ public static class Program
 		if (w.Length < 2) { throw new ArgumentException("unknown command " + w[0]); }
 		string[] args = w.Skip(2).ToArray();
 		GameObject target = GameObject.Find(w[0]);
+		string scene = Application.loadedLevelName;
 		if (target != null)
 		{
 			// As NGUI does, the control touched becomes the selected one.
@@ -96,6 +103,12 @@ public static class Program
 				if (m != null) { Print(m.Invoke(c, Convert(m, args)), m); sent = true; }
 			}
 			if (!sent) { throw new ArgumentException(w[0] + " has no " + w[1] + " taking " + args.Length + " argument(s)"); }
+			// A button that loads a scene: the player lands where its loaders send him.
+			if (Application.loadedLevelName != scene)
+			{
+				Settle();
+				Console.WriteLine("scene " + Application.loadedLevelName);
+			}
 			return;
 		}
 		Type type = typeof(CarControl).Assembly.GetTypes().FirstOrDefault(t => t.Name == w[0]);

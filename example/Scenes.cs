@@ -74,6 +74,8 @@ public static class Scenes
 		slider.AddComponent<SliderSensitivity>().slider = slider.AddComponent<UISlider>();
 		Obj("PrivacyPolicy").AddComponent<PrivacyPolicy>();
 		Obj("InputMogaMenu").AddComponent<InputMogaMenu>().uiCam = uiCam.AddComponent<UICamera>();
+		Button("NewGame", null, () => { Level.NewGame(); Application.LoadLevel("LoadMap"); });
+		Button("Continue", null, () => { Level.loadGame = 1; Application.LoadLevel("LoadGameplay"); });
 	}
 
 	static void Gameplay()
@@ -95,6 +97,7 @@ public static class Scenes
 		GameObject panel = Obj("MainPanel", mainGo);
 		main.MainPanel = panel;
 		main.RescuePanel = Obj("RescuePanel", mainGo, active: false);
+		Button("Rescue", main.RescuePanel, () => { car.Refill(); car.TurnEngine(true); main.RescuePanel.SetActive(false); panel.SetActive(true); });
 		main.mogaHelp = Obj("MogaHelp", mainGo, active: false);
 		main.saveCircle = Obj("SaveCircle", mainGo, active: false).AddComponent<SaveCircle>();
 		main.orangeLightFuel = Sprite("fuel_light", panel);
