@@ -152,7 +152,10 @@ public class GarageTests : GameTest
 		Level.SetTruckEngine(3);
 		Level.SetTruckLights(1);
 		Level.SetTrailerID("trailer3a");
-		Level.NewGame();
+		Load("MainMenu");
+		Send("NewGame", "OnClick");
+		Program.Settle();
+		Assert.Equal("Gameplay", Application.loadedLevelName);
 		Assert.Equal((5000, 0, 1, 0, "none"), (Level.GetMoney(), Level.GetTruck(), Level.GetTruckEngine(), Level.GetTruckLights(), Level.GetTrailerID()));
 	}
 }

@@ -11,8 +11,8 @@ public class MenuTests : GameTest
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal(1, Level.showads);
 
-		Level.loadGame = 1;
-		Load("LoadGameplay");
+		Send("Continue", "OnClick");
+		Program.Settle();
 		Assert.Equal("Gameplay", Application.loadedLevelName);
 
 		HZInterstitialAd.fetched.Clear();

@@ -4,7 +4,7 @@ using Xunit;
 public class TruckStateTests : GameTest
 {
 	[Fact]
-	public void FuelBurnsByTheSecondWarnsAndAnEmptyTankCallsRescueAndRefillSaves()
+	public void FuelBurnsByTheSecondWarnsAndAnEmptyTankCallsRescueWhichRefillsSavesAndRestartsTheEngine()
 	{
 		Level.SetTruckFuel(11.2f);
 		Load("Gameplay");
@@ -22,10 +22,15 @@ public class TruckStateTests : GameTest
 		Assert.False(Car.EngineState);
 		Assert.True(Get<AudioSource>("Truck/engine_sound").mute);
 
-		Send("Truck", "Refill");
+		Send("Rescue", "OnClick");
 		Assert.Equal(CarControl.INIT_FUEL, Car.restFuel);
 		Assert.Equal(0.1f, Main.orangeLightFuel.color.r, 3);
 		Assert.Equal(100f, Level.GetTruckFuel());
+		Assert.True(Car.EngineState);
+		Assert.Null(Find("RescuePanel"));
+		Assert.NotNull(Find("MainPanel"));
+		Frames(70);
+		Assert.True(Car.restFuel < CarControl.INIT_FUEL);
 	}
 
 	[Fact]
