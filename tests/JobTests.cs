@@ -102,9 +102,14 @@ public class JobTests : GameTest
 		Assert.True(arm.localEulerAngles.x > 75);
 
 		Send("Barrier", "OnTriggerExit", Find("TrafficTrailer").GetComponent<Collider>());
-		Send("Barrier", "OnTriggerEnter", Get<Collider>("Traffic"));
-		Send("Barrier", "OnTriggerExit", Get<Collider>("Traffic"));
 		Frames(120);
+		Assert.True(arm.localEulerAngles.x < 5);
+
+		// A car that leaves while the arm is still rising closes it all the same.
+		Send("Barrier", "OnTriggerEnter", Get<Collider>("Traffic"));
+		Frames(5);
+		Send("Barrier", "OnTriggerExit", Get<Collider>("Traffic"));
+		Frames(200);
 		Assert.True(arm.localEulerAngles.x < 5);
 	}
 

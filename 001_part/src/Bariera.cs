@@ -24,13 +24,18 @@ public class Bariera : MonoBehaviour {
 			// A vehicle leaving while a trailer is still inside leaves the arm up.
 			if(!close && !wait_trailer)
 			{
+				open = false;
 				close = true;
 				done_closing = false;
 			}
 		}
 		
+		// The trailer leaves after its truck, so its exit starts the close that the truck left.
 		if (col.tag == "Trailer"){
 			wait_trailer = false;
+			open = false;
+			close = true;
+			done_closing = false;
 		}
 	}
 
