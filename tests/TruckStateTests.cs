@@ -66,12 +66,17 @@ public class TruckStateTests : GameTest
 	}
 
 	[Fact]
-	public void HeavyDamageWeakensTheMotor()
+	public void HeavyDamageWeakensTheMotorOnceAndRepairRestoresIt()
 	{
 		Level.SetTruckDamage(40);
 		Load("Gameplay");
 		Frames(1);
 		Assert.Equal(0.85f, Car.motorMax, 3);
+		Car.Crash();
+		Car.Crash();
+		Assert.Equal(0.85f, Car.motorMax, 3);
+		Send("Truck", "Repair");
+		Assert.Equal(1f, Car.motorMax, 3);
 	}
 
 	[Fact]

@@ -145,6 +145,7 @@ public class CarControl : MonoBehaviour
     public bool EngineState = true;
     public float fuel = 100f;
     public int damageLevel = 100;
+    private float motorCut = 0f;
     public int fatigueLevel = 100;
     public int fatigueSeconds = 1200;
 
@@ -392,24 +393,25 @@ public class CarControl : MonoBehaviour
             damageSprite.color = new Color(0.8f, 0.0f, 0.0f);
         }
 
+        // The cut replaces the one already applied, so repeated crashes do not stack it and a
+        // repair gives the power back.
+        float cut = 0f;
         if (damageLevel <= 70 && damageLevel > 50)
         {
-            motorMax = motorMax - 0.1f;
-            motorPerformancePeak = motorPerformancePeak - 0.1f;
-            motorForceFactor = motorForceFactor - 0.1f;
+            cut = 0.1f;
         }
         else if (damageLevel <= 50 && damageLevel > 30)
         {
-            motorMax = motorMax - 0.15f;
-            motorPerformancePeak = motorPerformancePeak - 0.15f;
-            motorForceFactor = motorForceFactor - 0.15f;
+            cut = 0.15f;
         }
         else if (damageLevel <= 30)
         {
-            motorMax = motorMax - 0.2f;
-            motorPerformancePeak = motorPerformancePeak - 0.2f;
-            motorForceFactor = motorForceFactor - 0.2f;
+            cut = 0.2f;
         }
+        motorMax = motorMax + motorCut - cut;
+        motorPerformancePeak = motorPerformancePeak + motorCut - cut;
+        motorForceFactor = motorForceFactor + motorCut - cut;
+        motorCut = cut;
     }
 
     public void SetFatigue()
