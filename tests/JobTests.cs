@@ -46,6 +46,7 @@ public class JobTests : GameTest
 		Assert.Equal(1000 + t.money, Level.GetMoney());
 		Assert.Equal(("none", 0, 0), (Level.GetTrailerID(), Level.GetJobValue(), Level.GetDestCity()));
 		Assert.False(Car.trailerAttached);
+		Assert.Null(Car.GetComponent<CharacterJoint>());
 		Assert.Null(Find(root));
 		Assert.Null(Find(point));
 		Assert.Equal(at.z + 4, Level.GetTruckCoords().z, 2);

@@ -920,6 +920,7 @@ public class CarControl : MonoBehaviour
     public void DetachTrailer()
     {
         // Clearing the trailer light references makes the light methods skip them.
+        Destroy(cj);
         cj = null;
         trailerStop1 = null;
         trailerStop2 = null;
