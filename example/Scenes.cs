@@ -154,14 +154,14 @@ public static class Scenes
 		moga.sLeft = GameObject.Find("signalLeft");
 		moga.sRight = GameObject.Find("signalRight");
 
-		// The trailer yard, and one delivery point per city (dock 0), shown only for the active job.
+		// The trailer yard, and two delivery points per city (docks 0 and 1), shown only for the active job.
 		main.yardTrailers = TrailerNames;
 		main.yardSpots = new Transform[3];
 		for (int i = 0; i < 3; i++) { main.yardSpots[i] = Obj("YardSpot" + i, null, 20, 0, 15 * i).transform; }
-		main.unloadPoints = new GameObject[Cities.Length];
-		for (int i = 0; i < Cities.Length; i++)
+		main.unloadPoints = new GameObject[2 * Cities.Length];
+		for (int i = 0; i < 2 * Cities.Length; i++)
 		{
-			GameObject point = Obj("Unload" + Cities[i] + "_0", null, 100 * Cities[i], 0, 500, false);
+			GameObject point = Obj("Unload" + Cities[i / 2] + "_" + i % 2, null, 100 * Cities[i / 2], 0, 500 + 50 * (i % 2), false);
 			point.tag = "Unload";
 			Box(point, 20, 10, 30);
 			main.unloadPoints[i] = point;

@@ -33,7 +33,7 @@ public class JobTests : GameTest
 		Frames(1);
 		Assert.Equal(Car.transform.position.z - 24, Find("Main Camera").transform.position.z, 2);
 
-		string point = "Unload" + t.destination_city + "_0";
+		string point = "Unload" + t.destination_city + "_" + t.destination_dockID;
 		Vector3 at = Find(point).transform.position;
 		Car.transform.position = at + new Vector3(0, 0, 20);
 		Frames(1);

@@ -272,48 +272,48 @@ public class Trailer : MonoBehaviour {
 		switch (city) {
 			// USA
 			case 1:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 2:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 3:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 4:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 5:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 6:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 7:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 8:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 9:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 10:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 11:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			// MEXICO
 			case 23:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			// CANADA
 			case 26:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			case 28:
-				cockID = Random.Range(0,1);
+				cockID = Random.Range(0,2);
 			break;
 			default:
 				cockID = 0;
