@@ -388,7 +388,7 @@ public class CarControl : MonoBehaviour
         {
             damageSprite.color = new Color(0.8f, 0.2f, 0.0f);
         }
-        else if (damageLevel > 1 && damageLevel < 1)
+        else if (damageLevel <= 15)
         {
             damageSprite.color = new Color(0.8f, 0.0f, 0.0f);
         }
@@ -436,7 +436,7 @@ public class CarControl : MonoBehaviour
         {
             fatigueSprite.color = new Color(0.8f, 0.2f, 0.0f);
         }
-        else if (fatigueLevel > 1 && damageLevel < 1)
+        else if (fatigueLevel <= 15)
         {
             fatigueSprite.color = new Color(0.8f, 0.0f, 0.0f);
         }
