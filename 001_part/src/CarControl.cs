@@ -745,10 +745,10 @@ public class CarControl : MonoBehaviour
     {
         if (leftBlinkers)
         {
-            if (Time.time - lastUpdate >= 0.65f)
+            if (Time.time - lUpdate >= 0.65f)
             {
                 Blinkers(-1, true);
-                lUpdate = Time.time;
+                if (Time.time - lUpdate >= 1f) { lUpdate = Time.time; }
             }
             else
             {
@@ -757,10 +757,10 @@ public class CarControl : MonoBehaviour
         }
         else if (rightBlinkers)
         {
-            if (Time.time - lastUpdate >= 0.65f)
+            if (Time.time - lUpdate >= 0.65f)
             {
                 Blinkers(1, true);
-                lUpdate = Time.time;
+                if (Time.time - lUpdate >= 1f) { lUpdate = Time.time; }
             }
             else
             {
