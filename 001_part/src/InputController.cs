@@ -156,8 +156,8 @@ public class InputController : MonoBehaviour {
 			if(isDown){
 				returnToNull = false;
 				
-				// Only the touch that pressed the wheel may steer it in OnDrag; release resets the
-				// claim.
+				// Only the touch that pressed the wheel may steer it in OnDrag; only its release
+				// resets the claim.
 				if(tId == 1000) {
 					tId = UICamera.currentTouchID;
 				}
@@ -194,7 +194,7 @@ public class InputController : MonoBehaviour {
 					
 					swImage.eulerAngles = new Vector3(0,0,calc/of*90);
 				}
-			}else{
+			}else if(tId == UICamera.currentTouchID){
 
 				tId = 1000;
 
