@@ -268,59 +268,59 @@ public class Trailer : MonoBehaviour {
 // DOCK ID 0 for single docks, 0 or 1 for multiple unload places
 
 	public static int GetCityDock (int city) {
-		int cockID = 1;
+		int dockID = 1;
 		switch (city) {
 			// USA
 			case 1:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 2:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 3:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 4:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 5:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 6:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 7:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 8:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 9:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 10:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 11:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			// MEXICO
 			case 23:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			// CANADA
 			case 26:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			case 28:
-				cockID = Random.Range(0,2);
+				dockID = Random.Range(0,2);
 			break;
 			default:
-				cockID = 0;
+				dockID = 0;
 			break;
 		}
 		
-		return cockID;
+		return dockID;
 	}
 
 	public static string GetMapName (int m) {
