@@ -43,7 +43,7 @@ public class InputMogaGameplay : MonoBehaviour {
 	int gearBox = 1;
 
 	void Start () {
-		mogaManagerObject = GameObject.Find("MogaControllerManager") as GameObject;
+		mogaManagerObject = GameObject.Find("MogaControllerManager");
 		
 		if(mogaManagerObject != null){
 			mogaControllerManager = mogaManagerObject.GetComponent<Moga_ControllerManager>();

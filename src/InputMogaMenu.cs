@@ -18,7 +18,7 @@ public class InputMogaMenu : MonoBehaviour {
 	public UICamera uiCam;
 	
 	void Start () {
-		mogaManagerObject = GameObject.Find("MogaControllerManager") as GameObject;
+		mogaManagerObject = GameObject.Find("MogaControllerManager");
 
 		if(mogaManagerObject != null){
 			mogaControllerManager = mogaManagerObject.GetComponent<Moga_ControllerManager>();
