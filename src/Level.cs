@@ -100,10 +100,8 @@ public class Level : MonoBehaviour {
 	/// </summary>
 	public static Vector3 GetTruckCoords(){
 
-        Vector3 v = new Vector3(PlayerPrefs.GetFloat("truck_x",0),PlayerPrefs.GetFloat("truck_y",0),PlayerPrefs.GetFloat("truck_z",0));
+        return new Vector3(PlayerPrefs.GetFloat("truck_x",0),PlayerPrefs.GetFloat("truck_y",0),PlayerPrefs.GetFloat("truck_z",0));
 
-
-        return v;
     }
 
     public static void SetTruckCoords(float x, float y, float z){
@@ -118,10 +116,8 @@ public class Level : MonoBehaviour {
 
         // The single-argument GetFloat defaults to 0, so an unsaved rotation becomes the all-zero
         // quaternion, not identity; the caller must check before applying it.
-        Quaternion v = new Quaternion(PlayerPrefs.GetFloat("rot_x"),PlayerPrefs.GetFloat("rot_y"),PlayerPrefs.GetFloat("rot_z"),PlayerPrefs.GetFloat("rot_w"));
+        return new Quaternion(PlayerPrefs.GetFloat("rot_x"),PlayerPrefs.GetFloat("rot_y"),PlayerPrefs.GetFloat("rot_z"),PlayerPrefs.GetFloat("rot_w"));
 
-
-        return v;
     }
 
     /// <summary>
