@@ -495,13 +495,13 @@ public class CarControl : MonoBehaviour
         colors[0] = new Color(0.525f, 0.42f, 0.294f);     // brown
         colors[1] = new Color(0.702f, 0.18f, 0.18f);      // red
         colors[2] = new Color(0.18f, 0.388f, 0.702f);     // blue
-        colors[3] = new Color(0.42f, 0.69f, 0.412f);      // olive
+        colors[3] = new Color(0.42f, 0.69f, 0.412f);      // green
         colors[4] = new Color(0.91f, 0.91f, 0.91f);       // white
         colors[5] = new Color(0.059f, 0.059f, 0.059f);    // black
         colors[6] = new Color(0.573f, 0.573f, 0.573f);    // gray
-        colors[7] = new Color(0.702f, 0.925f, 0.914f);    // one
-        colors[8] = new Color(0.925f, 0.702f, 0.796f);    // two
-        colors[9] = new Color(0.914f, 0.925f, 0.702f);    // three
+        colors[7] = new Color(0.702f, 0.925f, 0.914f);    // cyan
+        colors[8] = new Color(0.925f, 0.702f, 0.796f);    // pink
+        colors[9] = new Color(0.914f, 0.925f, 0.702f);    // yellow
     }
 
     public void BrakeLights(bool on)
