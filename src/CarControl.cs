@@ -144,10 +144,10 @@ public class CarControl : MonoBehaviour
 
     public bool EngineState = true;
     public float fuel = 100f;
-    public int damageLevel = 100;
+    public int damageLevel = INIT_DAMAGE;
     private float motorCut = 0f;
     public int fatigueLevel = 100;
-    public int fatigueSeconds = 1200;
+    public int fatigueSeconds = INIT_FATIGUE;
 
     public bool trailerAttached;
     public CameraControl MainCamera;
